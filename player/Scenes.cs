@@ -17,11 +17,11 @@ public static class Scenes
         Engine.Register("MainScene", MainScene);
         Engine.Register("StartMenu", StartMenu);
         Engine.Register("Settings", SettingsScene);
-        Engine.Register("Farm", () => Habitat<GameControllerFarm, BackgroundAnimationFarm>());
-        Engine.Register("Forest", () => Habitat<GameControllerForest, BackgroundAnimationForest>());
-        Engine.Register("Jungle", () => Habitat<GameControllerJungle, Behaviour>());
-        Engine.Register("Polar", () => Habitat<GameControllerPolar, Behaviour>());
-        Engine.Register("Safari", () => Habitat<GameControllerSafari, Behaviour>());
+        Engine.Register("Farm", () => Habitat<GameControllerFarm>(typeof(BackgroundAnimationFarm)));
+        Engine.Register("Forest", () => Habitat<GameControllerForest>(typeof(BackgroundAnimationForest)));
+        Engine.Register("Jungle", () => Habitat<GameControllerJungle>(null));
+        Engine.Register("Polar", () => Habitat<GameControllerPolar>(null));
+        Engine.Register("Safari", () => Habitat<GameControllerSafari>(null));
         Engine.Register("Quiz", Quiz);
         Engine.Register("Exit", () => { });
     }
@@ -51,7 +51,7 @@ public static class Scenes
         ChildLock();
         Menu(true);
         new GameObject("ExitGame", typeof(ExitGame));
-        Sky<BackgroundAnimation>();
+        Sky(typeof(BackgroundAnimation));
     }
 
     static void StartMenu()
@@ -94,7 +94,7 @@ public static class Scenes
         new GameObject("ExitGame", typeof(ExitGame));
     }
 
-    static void Habitat<TGame, TBackground>() where TGame : MonoBehaviour where TBackground : Behaviour
+    static void Habitat<T>(Type background) where T : MonoBehaviour
     {
         Camera();
         // The collider just above the screen's top edge takes the balloons back.
@@ -102,11 +102,11 @@ public static class Scenes
         controller.transform.position = new Vector3(0, 9, 0);
         controller.GetComponent<CapsuleCollider2D>().size = new Vector2(40, 2);
         Sound(controller, "music");
-        Add<TGame>(controller, name => name.StartsWith("Balloon") ? PlainBalloon(name) : Animal(name));
+        Add<T>(controller, name => name.StartsWith("Balloon") ? PlainBalloon(name) : Animal(name));
         Home();
-        if (typeof(TBackground) != typeof(Behaviour))
+        if (background != null)
         {
-            Sky<TBackground>();
+            Sky(background);
         }
     }
 
@@ -178,9 +178,10 @@ public static class Scenes
         new GameObject("Main Camera", typeof(UnityEngine.Camera)) { tag = "MainCamera" }.transform.position = new Vector3(0, 0, -10);
     }
 
-    static void Sky<T>() where T : Behaviour
+    /// <summary>The day-night script with the sky, ground, sun, clouds, moon and stars that it finds by tag.</summary>
+    static void Sky(Type background)
     {
-        new GameObject("Background", typeof(T));
+        new GameObject("Background", background);
         foreach (string part in new[] { "Sky", "Ground", "Sun", "Clouds", "Moon", "Stars" })
         {
             Picture(part).tag = part;

@@ -58,20 +58,27 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            transform = (Transform)AddComponent(components.FirstOrDefault(typeof(Transform).IsAssignableFrom) ?? typeof(Transform));
+            transform = (Transform)Attach(components.FirstOrDefault(typeof(Transform).IsAssignableFrom) ?? typeof(Transform));
+            Engine.objects.Add(this);
             foreach (Type type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
             {
                 AddComponent(type);
             }
-            Engine.objects.Add(this);
         }
 
-        public Component AddComponent(Type type)
+        Component Attach(Type type)
         {
             Component component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
             components.Add(component);
-            if (!Engine.building && Engine.objects.Contains(this) && activeInHierarchy)
+            return component;
+        }
+
+        /// <summary>Adds the component; outside a scene's building, an active object wakes it at once.</summary>
+        public Component AddComponent(Type type)
+        {
+            Component component = Attach(type);
+            if (!Engine.building && activeInHierarchy)
             {
                 Engine.Wake(component);
             }
