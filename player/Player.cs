@@ -25,7 +25,7 @@ public static class Player
         }
     }
 
-    /// <summary>Carries out one command; each but wait and show is followed by one frame.</summary>
+    /// <summary>Carries out one command; each but wait and show is followed by a frame.</summary>
     public static void Do(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -62,7 +62,13 @@ public static class Player
                 Console.WriteLine("unknown command: " + line);
                 return;
         }
+        string scene = SceneManager.GetActiveScene().name;
         Engine.Step();
+        // A scene that this frame loaded is shown only once its first frame has run, as on a device.
+        if (SceneManager.GetActiveScene().name != scene)
+        {
+            Engine.Step();
+        }
     }
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
