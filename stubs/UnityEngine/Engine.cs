@@ -67,11 +67,11 @@ namespace UnityEngine
 
         public static void Key(KeyCode key) => keys.Add(key);
 
-        /// <summary>Runs frames for the given game time, or until the Exit scene loads.</summary>
+        /// <summary>Runs frames for the given game time.</summary>
         public static void Run(float seconds)
         {
             float end = Time.time + seconds - 0.0001f;
-            while (Time.time < end && sceneName != "Exit")
+            while (Time.time < end)
             {
                 Step();
             }
@@ -166,7 +166,7 @@ namespace UnityEngine
             g.destroyed = true;
             g.components.ForEach(c => c.destroyed = true);
             objects.Remove(g);
-            routines.RemoveAll(r => r.owner.gameObject == g);
+            routines.RemoveAll(r => ReferenceEquals(r.owner.gameObject, g));
         }
 
         internal static void Live(GameObject g, bool live)
