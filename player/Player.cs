@@ -25,7 +25,8 @@ public static class Player
         }
     }
 
-    /// <summary>Carries out one command; each but wait and show is followed by a frame.</summary>
+    /// <summary>Carries out one command; each but wait and show is followed by a frame. A command
+    /// whose key name or number can't be read is answered as unknown.</summary>
     public static void Do(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -33,29 +34,29 @@ public static class Player
         {
             case null:
                 return;
-            case "wait":
-                Engine.Run(Number(words[1]));
+            case "wait" when Number(words.ElementAtOrDefault(1), out float seconds):
+                Engine.Run(seconds);
                 return;
             case "show":
                 Show();
                 return;
-            case "tap":
-                Engine.Touch(new Vector2(Number(words[1]), Number(words[2])));
+            case "tap" when Number(words.ElementAtOrDefault(1), out float x) && Number(words.ElementAtOrDefault(2), out float y):
+                Engine.Touch(new Vector2(x, y));
                 break;
-            case "key":
-                Engine.Key(Enum.Parse<KeyCode>(words[1]));
+            case "key" when Enum.TryParse(words.ElementAtOrDefault(1), out KeyCode key):
+                Engine.Key(key);
                 break;
-            case "click":
+            case "click" when words.Length > 1:
                 Named<IPointerClickHandler>(words[1])?.OnPointerClick(new PointerEventData { selectedObject = GameObject.Find(words[1]) });
                 break;
-            case "press":
+            case "press" when words.Length > 1:
                 Named<Button>(words[1])?.onClick.Invoke();
                 break;
-            case "slide":
+            case "slide" when Number(words.ElementAtOrDefault(2), out float value):
                 Slider slider = Named<Slider>(words[1]);
                 if (slider)
                 {
-                    slider.value = Number(words[2]);
+                    slider.value = value;
                 }
                 break;
             default:
@@ -71,7 +72,7 @@ public static class Player
         }
     }
 
-    static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+    static bool Number(string word, out float number) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 
     static T Named<T>(string name) where T : class
     {

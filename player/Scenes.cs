@@ -75,10 +75,10 @@ public static class Scenes
         Settings settings = Add<Settings>(settingsObject);
         settings.source = Sound(settingsObject, "music");
         settings.popUpMessage = Message("PopUpMessage", null);
-        Slider("BalloonSpeed", settings.AdjustBalloonSpeed);
-        Slider("BalloonSize", settings.AdjustBalloonSize);
-        Slider("Music", settings.TurnMusicOnOff);
-        Slider("Sounds", settings.TurnSoundsOnOff);
+        Slider("BalloonSpeed", 1, 3, settings.AdjustBalloonSpeed);
+        Slider("BalloonSize", 1, 3, settings.AdjustBalloonSize);
+        Slider("Music", 0, 1, settings.TurnMusicOnOff);
+        Slider("Sounds", 0, 1, settings.TurnSoundsOnOff);
         foreach (string choice in new[] { "Peekaboo", "AnimalName" })
         {
             Button(choice, null, () => settings.FunAndLearn(choice)).gameObject.tag = choice;
@@ -239,9 +239,12 @@ public static class Scenes
         return button;
     }
 
-    static void Slider(string name, UnityAction<float> onValueChanged)
+    static void Slider(string name, float minValue, float maxValue, UnityAction<float> onValueChanged)
     {
         Slider slider = new GameObject(name, typeof(RectTransform), typeof(Slider)) { tag = name + "Slider" }.GetComponent<Slider>();
+        slider.minValue = minValue;
+        slider.maxValue = maxValue;
+        slider.wholeNumbers = true;
         slider.onValueChanged.AddListener(onValueChanged);
         new GameObject(name + "Handle", typeof(RectTransform), typeof(Image)) { tag = name + "Handle" }.transform.parent = slider.transform;
     }

@@ -220,6 +220,10 @@ public class GameTests : Game
         Assert.Equal("Press twice to open settings", Find<Text>("SettingsHint").text);
         Assert.True(Find<CanvasGroup>("SettingsHint").alpha > 0);
         Assert.False(Shown("ChildLockPanel"));
+        // A single click long after the first one, once the hint has faded, shows it again.
+        Do("wait 4", "click SettingsIcon", "wait 0.3");
+        Assert.True(Find<CanvasGroup>("SettingsHint").alpha > 0);
+        Assert.False(Shown("ChildLockPanel"));
         Do("wait 1", "click SettingsIcon", "click SettingsIcon");
         Answer(true);
         Assert.Equal("Settings", Scene);

@@ -107,7 +107,14 @@ namespace UnityEngine
 
     public class CanvasGroup : Component
     {
-        public float alpha = 1;
+        float shown = 1;
+
+        /// <summary>Kept within 0 and 1, as Unity keeps it, so that a fade ends on exactly 0 or 1.</summary>
+        public float alpha
+        {
+            get => shown;
+            set => shown = Mathf.Clamp01(value);
+        }
     }
 
     public class GUIStyle

@@ -2,6 +2,7 @@
  * Stands in for Unity's UI (UnityEngine.UI), its events (UnityEngine.Events) and pointer clicks
  * (UnityEngine.EventSystems): only state and listeners, as nothing is drawn here.
  */
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -66,18 +67,28 @@ namespace UnityEngine.UI
     {
         float current;
 
+        public float minValue;
+        public float maxValue = 1;
+        public bool wholeNumbers;
+
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
-        /// <summary>A new value calls onValueChanged, as Unity's slider does.</summary>
+        /// <summary>A value is kept within the range, rounded for whole numbers; a new one calls
+        /// onValueChanged, as Unity's slider does.</summary>
         public float value
         {
             get => current;
             set
             {
-                if (value != current)
+                float kept = Math.Clamp(value, minValue, maxValue);
+                if (wholeNumbers)
                 {
-                    current = value;
-                    onValueChanged.Invoke(value);
+                    kept = MathF.Round(kept);
+                }
+                if (kept != current)
+                {
+                    current = kept;
+                    onValueChanged.Invoke(kept);
                 }
             }
         }
