@@ -235,21 +235,23 @@ public class MainSceneManager : MonoBehaviour
 
     /// <summary>
     /// Starts the waiting coroutine first, which puts up "Video loading..." at once, then shows the
-    /// ad right away if the rewardedVideo placement is ready. The outcome arrives in
-    /// AdCallbackhandler through options.
+    /// ad right away if the rewardedVideo placement is ready, else puts the no-video message in its
+    /// place unless a message was showing before. The outcome arrives in AdCallbackhandler through
+    /// options.
     /// </summary>
     void YesFunction()
     {
         ShowOptions options = new ShowOptions();
         options.resultCallback = AdCallbackhandler;
 
+        bool messageHidden = canvasGroup.alpha == 0;
         StartCoroutine(CheckIfReady());
 
         if (Advertisement.IsReady("rewardedVideo"))
         {
             Advertisement.Show("rewardedVideo", options);
         }
-        else if (canvasGroup.alpha == 0)
+        else if (messageHidden)
         {
             popUpMessage.enabled = true;
             popUpMessage.text = "No available video. Please check your internet connection and try again.";

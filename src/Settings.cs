@@ -97,12 +97,12 @@ public class Settings : MonoBehaviour
         balloonSpeedSlider = GameObject.FindWithTag("BalloonSpeedSlider").GetComponent<Slider>();
         balloonSpeedHandle = GameObject.FindWithTag("BalloonSpeedHandle").GetComponent<RectTransform>();
         balloonSpeedSlider.value = SettingsManager.Instance.balloonSpeed;
-        balloonSpeedHandle.localScale = multiplierHandle * new Vector3(SettingsManager.Instance.balloonSpeed, SettingsManager.Instance.balloonSpeed, balloonSpeedHandle.localScale.z);
+        balloonSpeedHandle.localScale = new Vector3(multiplierHandle * SettingsManager.Instance.balloonSpeed, multiplierHandle * SettingsManager.Instance.balloonSpeed, balloonSpeedHandle.localScale.z);
 
         balloonSizeSlider = GameObject.FindWithTag("BalloonSizeSlider").GetComponent<Slider>();
         balloonSizeHandle = GameObject.FindWithTag("BalloonSizeHandle").GetComponent<RectTransform>();
         balloonSizeSlider.value = SettingsManager.Instance.balloonSize;
-        balloonSizeHandle.localScale = multiplierHandle * new Vector3(SettingsManager.Instance.balloonSize, SettingsManager.Instance.balloonSize, balloonSizeHandle.localScale.z);
+        balloonSizeHandle.localScale = new Vector3(multiplierHandle * SettingsManager.Instance.balloonSize, multiplierHandle * SettingsManager.Instance.balloonSize, balloonSizeHandle.localScale.z);
 
         musicSlider = GameObject.FindWithTag("MusicSlider").GetComponent<Slider>();
         musicHandle = GameObject.FindWithTag("MusicHandle").GetComponent<Image>();
@@ -176,7 +176,7 @@ public class Settings : MonoBehaviour
         // SettingsManager reads back at the next launch.
         SettingsManager.Instance.balloonSpeed = newBalloonSpeed;
         PlayerPrefs.SetFloat("balloonSpeedP", newBalloonSpeed);
-        balloonSpeedHandle.localScale = multiplierHandle * new Vector3(SettingsManager.Instance.balloonSpeed, SettingsManager.Instance.balloonSpeed, balloonSpeedHandle.localScale.z);
+        balloonSpeedHandle.localScale = new Vector3(multiplierHandle * SettingsManager.Instance.balloonSpeed, multiplierHandle * SettingsManager.Instance.balloonSpeed, balloonSpeedHandle.localScale.z);
     }
 
     // Adjust Balloon Size
@@ -185,7 +185,7 @@ public class Settings : MonoBehaviour
         // Same flow as AdjustBalloonSpeed, stored under balloonSizeP.
         SettingsManager.Instance.balloonSize = newBalloonSize;
         PlayerPrefs.SetFloat("balloonSizeP", newBalloonSize);
-        balloonSizeHandle.localScale = multiplierHandle * new Vector3(SettingsManager.Instance.balloonSize, SettingsManager.Instance.balloonSize, balloonSizeHandle.localScale.z);
+        balloonSizeHandle.localScale = new Vector3(multiplierHandle * SettingsManager.Instance.balloonSize, multiplierHandle * SettingsManager.Instance.balloonSize, balloonSizeHandle.localScale.z);
     }
 
     // Turn Music On Off
@@ -333,7 +333,8 @@ public class Settings : MonoBehaviour
 
     /// <summary>
     /// Runs when the modal's yes action fires. StartCoroutine executes CheckIfReady up to its first
-    /// yield at once, so the loading message is already showing when the ready check below runs.
+    /// yield at once, so the loading message is already showing when the ready check below runs;
+    /// whether a message was showing before is read first.
     /// </summary>
     void YesFunction()
     {
@@ -342,9 +343,10 @@ public class Settings : MonoBehaviour
         // fails.
         options.resultCallback = AdCallbackhandler;
 
+        bool messageHidden = popUpMessage.GetComponent<CanvasGroup>().alpha == 0;
         StartCoroutine(CheckIfReady());
         if (Advertisement.IsReady("rewardedVideo")) Advertisement.Show("rewardedVideo", options);
-        else if (popUpMessage.GetComponent<CanvasGroup>().alpha == 0) // no internet connection
+        else if (messageHidden) // no internet connection
         {
             popUpMessage.enabled = true;
             popUpMessage.text = "No available video. Please check your internet connection and try again.";

@@ -51,7 +51,7 @@ public class GameTests : Game
         Assert.True(Shown("ConfirmPanel"));
         Do("press Yes");
         Assert.False(Shown("ConfirmPanel"));
-        Assert.Equal("Video loading...", Find<Text>("PopUpMessage").text);
+        Assert.StartsWith("No available video.", Find<Text>("PopUpMessage").text);
         Do("wait 11");
         Assert.Equal(1, SettingsManager.Instance.gameLocked);
         Assert.Equal("MainScene", Scene);
@@ -204,8 +204,10 @@ public class GameTests : Game
         Do("press Safari");
         Assert.True(Shown("ConfirmPanel"));
         Assert.Equal("Farm", SettingsManager.Instance.quizChoice);
+        Do("press Yes");
+        Assert.StartsWith("No available video.", Find<Text>("PopUpMessage").text);
         Advertisement.testResult = ShowResult.Finished;
-        Do("press Yes", "press Safari");
+        Do("press Safari", "press Yes", "press Safari");
         Assert.Equal(0, PlayerPrefs.GetInt("gameLockedP"));
         Assert.Equal("Safari", PlayerPrefs.GetString("quizChoiceP"));
         Assert.Equal("quizSafariOn", Find<Image>("Safari").sprite.name);
