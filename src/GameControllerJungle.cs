@@ -59,7 +59,7 @@ public class GameControllerJungle : MonoBehaviour
         audioSource = GetComponent<AudioSource>();
         audioSource.volume = audioSource.volume * SettingsManager.Instance.music;
 
-        bottomRightCorner = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth, 0, 0)); ;
+        bottomRightCorner = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth, 0, 0));
         zBalloonCurrentPosition = zBalloonInitialPosition;
 
         // Adjust waitingTakeOffTime by size and speed
@@ -132,12 +132,12 @@ public class GameControllerJungle : MonoBehaviour
             pooledBalloonObjects[i] = new List<GameObject>();
             for (int j = 0; j < numberBalloonByCat; j++)
             {
-                var balloon = Instantiate(selectorArr[i]);
-                var animal = Instantiate(selectorBalloon[i]);
-                balloon.SetActive(false);
-                animal.SetActive(false);
-                pooledAnimalObjects[i].Add(balloon);
-                pooledBalloonObjects[i].Add(animal);
+                var newAnimalObject = Instantiate(selectorArr[i]);
+                var newBalloonObject = Instantiate(selectorBalloon[i]);
+                newAnimalObject.SetActive(false);
+                newBalloonObject.SetActive(false);
+                pooledAnimalObjects[i].Add(newAnimalObject);
+                pooledBalloonObjects[i].Add(newBalloonObject);
             }
         }
     }
@@ -169,10 +169,10 @@ public class GameControllerJungle : MonoBehaviour
                     }
                     else if (i == numberBalloonByCat - 1)
                     {
-                        GameObject newObj = Instantiate(selectorArr[animalIndex]) as GameObject;
-                        newObj.SetActive(false);
-                        pooledAnimalObjects[animalIndex].Add(newObj);
-                        balloon = newObj;
+                        GameObject newAnimalObject = Instantiate(selectorArr[animalIndex]) as GameObject;
+                        newAnimalObject.SetActive(false);
+                        pooledAnimalObjects[animalIndex].Add(newAnimalObject);
+                        balloon = newAnimalObject;
                     }
                 }
                 lastAnimalIndex = animalIndex;
@@ -193,10 +193,10 @@ public class GameControllerJungle : MonoBehaviour
                     }
                     else if (i == numberBalloonByCat - 1)
                     {
-                        GameObject newObj = Instantiate(selectorBalloon[balloonIndex]) as GameObject;
-                        newObj.SetActive(false);
-                        pooledBalloonObjects[balloonIndex].Add(newObj);
-                        balloon = newObj;
+                        GameObject newBalloonObject = Instantiate(selectorBalloon[balloonIndex]) as GameObject;
+                        newBalloonObject.SetActive(false);
+                        pooledBalloonObjects[balloonIndex].Add(newBalloonObject);
+                        balloon = newBalloonObject;
                     }
                 }
                 lastBalloonIndex = balloonIndex;
@@ -212,9 +212,9 @@ public class GameControllerJungle : MonoBehaviour
             balloon.transform.position = new Vector3(UnityEngine.Random.Range(0, flip * xBalloonPosition), yBalloonPosition, zBalloonCurrentPosition);
 
             // Select speed
-            int num = UnityEngine.Random.Range(0, 10);
+            int randomSpeed = UnityEngine.Random.Range(0, 10);
 
-            if (num >= 2 && num < 7)
+            if (randomSpeed >= 2 && randomSpeed < 7)
             {
                 if (SettingsManager.Instance.balloonSpeed == 2f)
                 {
@@ -229,7 +229,7 @@ public class GameControllerJungle : MonoBehaviour
                     balloon.GetComponent<BalloonMove>().moveSpeed = UnityEngine.Random.Range(2.9f, 3.4f);
                 }
             }
-            else if (num >= 7)
+            else if (randomSpeed >= 7)
             {
                 if (SettingsManager.Instance.balloonSpeed == 2f)
                 {

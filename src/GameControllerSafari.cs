@@ -171,10 +171,10 @@ public class GameControllerSafari : MonoBehaviour {
                     {
                         if (i == numberBalloonByCat - 1)
                         {
-                            GameObject gameObject = (GameObject)GameObject.Instantiate(selectorArr[animalIndex]);
-                            gameObject.SetActive(false);
-                            pooledAnimalObjects[animalIndex].Add(gameObject);
-                            balloon = gameObject;
+                            GameObject newAnimalObject = (GameObject)GameObject.Instantiate(selectorArr[animalIndex]);
+                            newAnimalObject.SetActive(false);
+                            pooledAnimalObjects[animalIndex].Add(newAnimalObject);
+                            balloon = newAnimalObject;
                         }
                     }
                 }
@@ -198,10 +198,10 @@ public class GameControllerSafari : MonoBehaviour {
                     {
                         if (i == numberBalloonByCat - 1)
                         {
-                            GameObject gameObject = (GameObject)GameObject.Instantiate(selectorBalloon[balloonIndex]);
-                            gameObject.SetActive(false);
-                            pooledBalloonObjects[balloonIndex].Add(gameObject);
-                            balloon = gameObject;
+                            GameObject newBalloonObject = (GameObject)GameObject.Instantiate(selectorBalloon[balloonIndex]);
+                            newBalloonObject.SetActive(false);
+                            pooledBalloonObjects[balloonIndex].Add(newBalloonObject);
+                            balloon = newBalloonObject;
                         }
                     }
                 }
