@@ -121,8 +121,8 @@ public class GameControllerFarm : MonoBehaviour
 
 			for (int j = 0; j < numberBalloonByCat; j++)
 			{
-				GameObject newAnimalObject = Instantiate(selectorArr[i]) as GameObject;
-				GameObject newBalloonObject = Instantiate(selectorBalloon[i]) as GameObject;
+				GameObject newAnimalObject = Instantiate(selectorArr[i]);
+				GameObject newBalloonObject = Instantiate(selectorBalloon[i]);
 				newAnimalObject.SetActive(false);
 				newBalloonObject.SetActive(false);
 				pooledAnimalObjects[i].Add(newAnimalObject);
@@ -165,7 +165,7 @@ public class GameControllerFarm : MonoBehaviour
 					}
 					if (i == (numberBalloonByCat - 1))
 					{
-						GameObject newAnimalObject = Instantiate(selectorArr[animalIndex]) as GameObject;
+						GameObject newAnimalObject = Instantiate(selectorArr[animalIndex]);
 						newAnimalObject.SetActive(false);
 						pooledAnimalObjects[animalIndex].Add(newAnimalObject);
 						balloon = newAnimalObject;
@@ -191,7 +191,7 @@ public class GameControllerFarm : MonoBehaviour
 					}
 					if (i == (numberBalloonByCat - 1))
 					{
-						GameObject newBalloonObject = Instantiate(selectorBalloon[balloonIndex]) as GameObject;
+						GameObject newBalloonObject = Instantiate(selectorBalloon[balloonIndex]);
 						newBalloonObject.SetActive(false);
 						pooledBalloonObjects[balloonIndex].Add(newBalloonObject);
 						balloon = newBalloonObject;

@@ -169,7 +169,7 @@ public class GameControllerPolar : MonoBehaviour
                     }
                     else if (i == numberBalloonByCat - 1)
                     {
-                        GameObject newAnimalObject = Instantiate(selectorArr[animalIndex]) as GameObject;
+                        GameObject newAnimalObject = Instantiate(selectorArr[animalIndex]);
                         newAnimalObject.SetActive(false);
                         pooledAnimalObjects[animalIndex].Add(newAnimalObject);
                         balloon = newAnimalObject;
@@ -193,7 +193,7 @@ public class GameControllerPolar : MonoBehaviour
                     }
                     else if (i == numberBalloonByCat - 1)
                     {
-                        GameObject newBalloonObject = Instantiate(selectorBalloon[balloonIndex]) as GameObject;
+                        GameObject newBalloonObject = Instantiate(selectorBalloon[balloonIndex]);
                         newBalloonObject.SetActive(false);
                         pooledBalloonObjects[balloonIndex].Add(newBalloonObject);
                         balloon = newBalloonObject;

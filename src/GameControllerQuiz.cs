@@ -325,7 +325,7 @@ public class GameControllerQuiz : MonoBehaviour {
 
         for (int i = 0; i < 40; ++i)
         {
-            pooledAnimals[i] = (GameObject)GameObject.Instantiate(selectorArr[i]);
+            pooledAnimals[i] = GameObject.Instantiate(selectorArr[i]);
             pooledAnimals[i].SetActive(false);
         }
 

@@ -133,8 +133,8 @@ public class GameControllerSafari : MonoBehaviour {
             pooledBalloonObjects[j] = new List<GameObject>();
             for (int i = 0; i < numberBalloonByCat; ++i)
             {
-                GameObject gAnimal = (GameObject)GameObject.Instantiate(selectorArr[j]);
-                GameObject gBalloon = (GameObject)GameObject.Instantiate(selectorBalloon[j]);
+                GameObject gAnimal = GameObject.Instantiate(selectorArr[j]);
+                GameObject gBalloon = GameObject.Instantiate(selectorBalloon[j]);
                 gAnimal.SetActive(false);
                 gBalloon.SetActive(false);
                 pooledAnimalObjects[j].Add(gAnimal);
@@ -171,7 +171,7 @@ public class GameControllerSafari : MonoBehaviour {
                     {
                         if (i == numberBalloonByCat - 1)
                         {
-                            GameObject newAnimalObject = (GameObject)GameObject.Instantiate(selectorArr[animalIndex]);
+                            GameObject newAnimalObject = GameObject.Instantiate(selectorArr[animalIndex]);
                             newAnimalObject.SetActive(false);
                             pooledAnimalObjects[animalIndex].Add(newAnimalObject);
                             balloon = newAnimalObject;
@@ -198,7 +198,7 @@ public class GameControllerSafari : MonoBehaviour {
                     {
                         if (i == numberBalloonByCat - 1)
                         {
-                            GameObject newBalloonObject = (GameObject)GameObject.Instantiate(selectorBalloon[balloonIndex]);
+                            GameObject newBalloonObject = GameObject.Instantiate(selectorBalloon[balloonIndex]);
                             newBalloonObject.SetActive(false);
                             pooledBalloonObjects[balloonIndex].Add(newBalloonObject);
                             balloon = newBalloonObject;

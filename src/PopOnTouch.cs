@@ -54,7 +54,7 @@ public class PopOnTouch : MonoBehaviour
 
         mainModule.startSpeed = 8.0f;
 
-        BurstFX = (GameObject)Instantiate(burstEffectAnimal);
+        BurstFX = Instantiate(burstEffectAnimal);
         BurstFX.SetActive(false);
     }
 

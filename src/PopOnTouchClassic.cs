@@ -129,8 +129,8 @@ public class PopOnTouchClassic : MonoBehaviour
         // shown.
         if (BurstFX[index] == null)
         {
-            BurstFX[index] = (GameObject)Instantiate(selectorBurstFX[index]);
-            (BurstFX[index]).GetComponent<ParticleSystem>().Clear();
+            BurstFX[index] = Instantiate(selectorBurstFX[index]);
+            BurstFX[index].GetComponent<ParticleSystem>().Clear();
             BurstFX[index].SetActive(false);
         }
     }
