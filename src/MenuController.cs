@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 
 public class MenuController : MonoBehaviour
 {
-    private ChildLockManager modalPanel;
+    private ChildLockManager modalChildLock;
 
     //deklaracie akcii
     private UnityAction myOneAction;
@@ -34,7 +34,7 @@ public class MenuController : MonoBehaviour
 
     void Awake()
     {
-        modalPanel = ChildLockManager.Instance();
+        modalChildLock = ChildLockManager.Instance();
 
         myOneAction = new UnityAction(OneFunction);
         myTwoAction = new UnityAction(TwoFunction);
@@ -57,7 +57,7 @@ public class MenuController : MonoBehaviour
         {
             nameOfScene = sceneName;
 
-            modalPanel.Choice(myOneAction, myTwoAction, myThreeAction, myFourAction, myFiveAction, mySixAction, mySevenAction, myEightAction, myNineAction);
+            modalChildLock.Choice(myOneAction, myTwoAction, myThreeAction, myFourAction, myFiveAction, mySixAction, mySevenAction, myEightAction, myNineAction);
         }
     }
 
@@ -68,97 +68,97 @@ public class MenuController : MonoBehaviour
     /// </summary>
     void OneFunction()
     {
-        if (modalPanel.numberLeft + modalPanel.numberRight == 1)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 1)
         {
             ChildUnlockedCall(nameOfScene);
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     void TwoFunction()
     {
-        if (modalPanel.numberLeft + modalPanel.numberRight == 2)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 2)
         {
             ChildUnlockedCall(nameOfScene);
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     void ThreeFunction()
     {
 
-        if (modalPanel.numberLeft + modalPanel.numberRight == 3)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 3)
         {
             ChildUnlockedCall(nameOfScene);
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     void FourFunction()
     {
 
-        if (modalPanel.numberLeft + modalPanel.numberRight == 4)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 4)
         {
             ChildUnlockedCall(nameOfScene);
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     void FiveFunction()
     {
 
-        if (modalPanel.numberLeft + modalPanel.numberRight == 5)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 5)
         {
             ChildUnlockedCall(nameOfScene);
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     void SixFunction()
     {
-        if (modalPanel.numberLeft + modalPanel.numberRight == 6)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 6)
         {
             ChildUnlockedCall(nameOfScene);
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     void SevenFunction()
     {
-        if (modalPanel.numberLeft + modalPanel.numberRight == 7)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 7)
         {
             ChildUnlockedCall(nameOfScene);
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     void EightFunction()
     {
 
-        if (modalPanel.numberLeft + modalPanel.numberRight == 8)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 8)
         {
             ChildUnlockedCall(nameOfScene);
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     void NineFunction()
     {
 
-        if (modalPanel.numberLeft + modalPanel.numberRight == 9)
+        if (modalChildLock.numberLeft + modalChildLock.numberRight == 9)
         {
             ChildUnlockedCall(nameOfScene);            
         }
 
-        modalPanel.ClosePanel();
+        modalChildLock.ClosePanel();
     }
 
     /// <summary>
